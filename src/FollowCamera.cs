@@ -52,7 +52,8 @@ void LateUpdate ()
 {
     if (play)
     {
-       // Field of view grows with Speed. For example, Speed 150 gives 75, clamped to 60..90.
+       // Field of view grows with Speed in km/h. For example, Speed 150 gives 75, clamped to 60..90.
+       Speed = rb.velocity.magnitude * 3.6f;
        GetComponent<Camera>().fieldOfView = Mathf.Clamp(Speed / 10f + 60f, 60f, 90f);
         
        if(Switch == 0)

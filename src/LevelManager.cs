@@ -440,7 +440,7 @@ public class LevelManager : MonoBehaviour
             GameManager.Instance.CurrentLevel += 1;
             Game_Elements.LoadingScreen.SetActive(true);
 
-            // Crane levels load scene 3. Levels 2, 8 and 9 load scene 4.
+            // Crane levels load scene 3. Levels 2, 5, 8 and 9 load scene 4.
             switch (GameManager.Instance.CurrentLevel)
             {
                 case 1:
@@ -452,6 +452,7 @@ public class LevelManager : MonoBehaviour
                     Application.LoadLevel(3);
                     break;
                 case 2:
+                case 5:
                 case 8:
                 case 9:
                     Application.LoadLevel(4);
