@@ -18,7 +18,7 @@ namespace UnityEngine
     /// </summary>
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        const float FrameTime = 0.02f;
         const float FixedStep = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();

@@ -8,11 +8,12 @@ public class MenuTests
     public void LevelSelectLocksLevelsAndLoadsCraneSelection()
     {
         GameManager.Instance.CurrentLevel = 7;
+        int shown = ConsoliAds.Instance.shown.Count;
         Scenes.Load(2);
         LevelSelect select = Scenes.Find<LevelSelect>();
         Assert.Equal(1, GameManager.Instance.CurrentLevel);
         Assert.Equal(new[] { true, false, false }, select.LevelButtons.Take(3).Select(b => b.interactable));
-        Assert.Equal(1, ConsoliAds.Instance.shown.Last());
+        Assert.Equal(new[] { 1 }, ConsoliAds.Instance.shown.Skip(shown));
 
         select.PlayLevel(4);
         Assert.Equal(4, GameManager.Instance.CurrentLevel);
