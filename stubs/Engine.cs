@@ -95,6 +95,7 @@ namespace UnityEngine
 
             Time.deltaTime = Time.smoothDeltaTime = delta;
             Send("Update");
+            // Invokes run on scaled time: none is due while the game is paused.
             if (Time.timeScale > 0f)
             {
                 foreach (Repeat repeat in invokes.ToList())
