@@ -16,6 +16,7 @@ public class CraneControll : MonoBehaviour
     bool lockToggle;
 
     float angle;
+    float lastH, lastV;
 
     public Transform rope;
     public AudioSource craneSound;
@@ -58,14 +59,16 @@ public class CraneControll : MonoBehaviour
                 isLeft = true;
                 v = 0f;
             }
-            // The joystick flags are cleared only when an axis reads exactly zero. An axis falling
-            // from 0.5 to 0.2 leaves its flag set.
-            if (h == 0f)
+            // The joystick flags are cleared only on the frame an axis comes back to exactly zero,
+            // so flags set by the button handlers stay while the stick rests. An axis falling from
+            // 0.5 to 0.2 leaves its flag set.
+            if (h == 0f && lastH != 0f)
             {
                 isLeft = false;
                 isRight = false;
 
             }
+            lastH = h;
             if (v > 0.4f)
             {
                 h = 0f;
@@ -76,12 +79,13 @@ public class CraneControll : MonoBehaviour
                 h = 0f;
                 isDownArm = true;
             }
-            if (v == 0f)
+            if (v == 0f && lastV != 0f)
             {
                 isUpArm = false;
                 isDownArm = false;
             }
-            if (v != 0f || h != 0)
+            lastV = v;
+            if ((v != 0f || h != 0) && !craneSound.isPlaying)
             {
                 craneSound.Play();
             }

@@ -466,9 +466,14 @@ public class LevelManager : MonoBehaviour
            ConsoliAds.onRewardedVideoAdCompletedEvent += ExtendTime;
     }
 
+    void OnDisable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= ExtendTime;
+    }
+
     public void ShowRewardVideo()
     {
-          ConsoliAds.Instance.ShowInterstitial(5);               
+          ConsoliAds.Instance.ShowRewardedVideo(5);               
     }
 
     public void MainMenu()

@@ -35,10 +35,11 @@ public class LevelSelect : MonoBehaviour
 	{
 		if (Application.platform == RuntimePlatform.Android)
 		{
-			// On Android the Back key arrives as Escape. GetKey stays true while the key is held.
-			if (Input.GetKey(KeyCode.Escape))
+			// On Android the Back key arrives as Escape. GetKeyDown is true only on the frame it is
+			// pressed, and Back goes to scene 1 like BackBtn.
+			if (Input.GetKeyDown(KeyCode.Escape))
 			{
-				Application.LoadLevel(2);		
+				Application.LoadLevel(1);		
 			}
 		}
 

@@ -18,13 +18,23 @@ public class ConsoliAds
         Debug.Log("ad stand-in: interstitial " + placement + " asked for, none shown");
     }
 
+    bool rewardedAsked;
+
+    public void ShowRewardedVideo(int placement)
+    {
+        rewardedAsked = true;
+        Debug.Log("ad stand-in: rewarded video " + placement + " asked for, none shown");
+    }
+
     /// <summary>
-    /// Plays a user who watched a rewarded video to its end; only the host or a test calls this.
+    /// Plays a user who watched the rewarded video asked for to its end; only the host or a test
+    /// calls this.
     /// </summary>
     public void WatchRewardedVideoToEnd()
     {
-        if (onRewardedVideoAdCompletedEvent != null)
+        if (rewardedAsked && onRewardedVideoAdCompletedEvent != null)
         {
+            rewardedAsked = false;
             onRewardedVideoAdCompletedEvent();
         }
     }

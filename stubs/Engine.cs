@@ -37,15 +37,8 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject obj in objects)
-            {
-                obj.destroyed = true;
-            }
-            objects.Clear();
-            routines.Clear();
-            invokes.Clear();
+            Unload();
             doomed.Clear();
-            loads.Clear();
             pendingScene = -1;
             time = fixedAccumulator = 0;
             Time.timeScale = 1f;
@@ -55,6 +48,7 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.LinuxPlayer;
             PlayerPrefs.values.Clear();
             Input.held.Clear();
+            Input.pressed.Clear();
             CrossPlatformInputManager.axes.Clear();
         }
 
@@ -130,6 +124,7 @@ namespace UnityEngine
             }
             doomed.Clear();
             Forget();
+            Input.pressed.Clear();
 
             foreach (AsyncOperation op in loads.ToList())
             {
@@ -151,17 +146,29 @@ namespace UnityEngine
             {
                 int scene = pendingScene;
                 pendingScene = -1;
-                foreach (GameObject obj in objects)
-                {
-                    obj.destroyed = true;
-                }
-                objects.Clear();
-                routines.Clear();
-                invokes.Clear();
-                loads.Clear();
+                Unload();
                 Application.loadedLevel = scene;
                 SceneManager.Build(scene);
             }
+        }
+
+        /// <summary>
+        /// Unloads the scene: OnDisable on the active behaviours, then every object destroyed.
+        /// </summary>
+        static void Unload()
+        {
+            foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
+            {
+                Call(behaviour, "OnDisable");
+            }
+            foreach (GameObject obj in objects)
+            {
+                obj.destroyed = true;
+            }
+            objects.Clear();
+            routines.Clear();
+            invokes.Clear();
+            loads.Clear();
         }
 
         static void RunStarts()
@@ -369,20 +376,27 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
         public static bool GetKey(KeyCode key)
         {
             return held.Contains(key);
         }
 
+        /// <summary>True during the frame after the host pressed the key.</summary>
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return pressed.Contains(key);
+        }
+
         /// <summary>The host holds a key down or lets it go.</summary>
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down)
+            if (down && held.Add(key))
             {
-                held.Add(key);
+                pressed.Add(key);
             }
-            else
+            else if (!down)
             {
                 held.Remove(key);
             }

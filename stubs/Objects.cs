@@ -57,7 +57,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Activating calls OnEnable on this object's behaviours; deactivating stops their coroutines.
+        /// Activating calls OnEnable on this object's behaviours; deactivating calls OnDisable and
+        /// stops their coroutines.
         /// </summary>
         public void SetActive(bool value)
         {
@@ -75,6 +76,10 @@ namespace UnityEngine
             }
             else
             {
+                foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
+                {
+                    Engine.Call(behaviour, "OnDisable");
+                }
                 Engine.Forget();
             }
         }
@@ -287,9 +292,12 @@ namespace UnityEngine
         public bool isPlaying { get; private set; }
         /// <summary>The last clip played with PlayOneShot.</summary>
         public AudioClip lastOneShot { get; private set; }
+        /// <summary>How many times Play started the clip from its beginning.</summary>
+        public int plays { get; private set; }
 
         public void Play()
         {
+            plays++;
             isPlaying = true;
         }
 

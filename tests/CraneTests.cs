@@ -24,6 +24,7 @@ public class CraneTests
         Engine.Step(400);
         Assert.True(control.lockButton.interactable);
         Assert.True(control.craneSound.isPlaying);
+        Assert.Equal(1, control.craneSound.plays);
         Assert.InRange(control.compartment.localEulerAngles.y, 89.9f, 90.4f);
 
         CrossPlatformInputManager.SetAxis("Horizontal", 0f);
@@ -44,6 +45,10 @@ public class CraneTests
         CrossPlatformInputManager.SetAxis("Vertical", 0f);
         Engine.Step();
         Assert.False(control.craneSound.isPlaying);
+        control.OnArmControllDown(true);
+        Engine.Step(10);
+        Assert.InRange(control.mainArm.localEulerAngles.x, 323.8f, 324.1f);
+        control.OnArmControllDown(false);
         manager.CraneLockToggle();
         Assert.False(control.GetComponent<Rigidbody>().isKinematic);
         Assert.Equal("Unlock", control.locks[0].trigger);

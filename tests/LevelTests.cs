@@ -101,6 +101,13 @@ public class LevelTests
         Assert.Equal(Color.white, manager.Game_Elements.Timer_txt.color);
         Engine.Step(50);
         Assert.Equal("01:58", manager.Game_Elements.Timer_txt.text);
+
+        float time = manager.LevelTime;
+        manager.RetryLevel();
+        Engine.Step();
+        Scenes.Find<LevelManager>().ShowRewardVideo();
+        ConsoliAds.Instance.WatchRewardedVideoToEnd();
+        Assert.Equal(time, manager.LevelTime);
     }
 
     [Fact]

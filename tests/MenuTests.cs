@@ -29,18 +29,19 @@ public class MenuTests
     {
         Scenes.Load(2);
         LevelSelect select = Scenes.Find<LevelSelect>();
+        select.GameQuit();
+        Assert.True(Application.quitAsked);
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step(2);
         Assert.Same(select, Scenes.Find<LevelSelect>());
 
-        Application.platform = RuntimePlatform.Android;
-        Engine.Step(2);
-        Assert.NotSame(select, Scenes.Find<LevelSelect>());
-        Assert.Equal(2, Application.loadedLevel);
         Input.SetKey(KeyCode.Escape, false);
+        Application.platform = RuntimePlatform.Android;
+        Input.SetKey(KeyCode.Escape, true);
+        Engine.Step();
+        Assert.Equal(1, Application.loadedLevel);
 
-        Scenes.Find<LevelSelect>().GameQuit();
-        Assert.True(Application.quitAsked);
+        Scenes.Load(2);
         Scenes.Find<LevelSelect>().BackBtn();
         Engine.Step();
         Assert.Equal(1, Application.loadedLevel);
