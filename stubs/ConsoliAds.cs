@@ -11,14 +11,13 @@ public class ConsoliAds
 
     /// <summary>The interstitial placements asked for, in order.</summary>
     public readonly List<int> shown = new List<int>();
+    bool rewardedAsked;
 
     public void ShowInterstitial(int placement)
     {
         shown.Add(placement);
         Debug.Log("ad stand-in: interstitial " + placement + " asked for, none shown");
     }
-
-    bool rewardedAsked;
 
     public void ShowRewardedVideo(int placement)
     {

@@ -57,8 +57,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Activating calls OnEnable on this object's behaviours; deactivating calls OnDisable and
-        /// stops their coroutines.
+        /// Activating calls OnEnable on this object's behaviours; deactivating stops their coroutines.
         /// </summary>
         public void SetActive(bool value)
         {
@@ -76,10 +75,6 @@ namespace UnityEngine
             }
             else
             {
-                foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
-                {
-                    Engine.Call(behaviour, "OnDisable");
-                }
                 Engine.Forget();
             }
         }
