@@ -388,7 +388,7 @@ public class LevelManager : MonoBehaviour
 		
          // Crane2 is set to 1 here, so the unlock dialog shows only the first time level 5 is
          // finished.
-         if(Current == 5 & Preferences.Instance.Crane2 == 0)
+         if(Current == 5 && Preferences.Instance.Crane2 == 0)
         {
             craneUnlockDialog.SetActive(true);
             Preferences.Instance.Crane2 = 1;
