@@ -378,11 +378,6 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
-        }
-
         /// <summary>True during the frame after the host pressed the key.</summary>
         public static bool GetKeyDown(KeyCode key)
         {
